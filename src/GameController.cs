@@ -141,6 +141,7 @@ public class GameController : MonoBehaviour
         {
             highScore = score;
             PlayerPrefs.SetInt("HighScore", highScore);
+            GooglePlayGamesScript.SendRankingData(highScore);
             resultLabel.text = "HIGHSCORE";
         }
         else

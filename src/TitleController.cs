@@ -44,6 +44,7 @@ public class TitleController : MonoBehaviour
         toGame = false;
         help = false;
         audio = GetComponent<AudioSource>();
+        GooglePlayGamesScript.GooglePlayGameSignIn();
         this.gameObject.transform.position = new Vector3(0, SceneChangeCamPosY, 0);
 		mute = PlayerPrefs.GetInt("Mute");
 		SetVolume();

@@ -165,3 +165,21 @@ public class GameJobs : Play
         Assert.Equal("0", Label("ResultCoins"));
     }
 }
+
+public class ServiceJobs : Play
+{
+    [Fact]
+    public void SignInRunsOnceAndRankingShowsTheRunsHighScore()
+    {
+        GooglePlayGamesScript.start = true;
+        FrameLoop.Load("Title");
+        Do("1");
+        FrameLoop.Load("Title");
+        Do("1");
+        Assert.Equal(1, Count("Authentication successful"));
+        PlayerPrefs.SetInt("ScoreMagnification", 9999);
+        RunUntilGameOver();
+        Do("click Ranking");
+        Assert.Equal(1, Count($"1. {System.Environment.UserName} {PlayerPrefs.GetInt("HighScore")}"));
+    }
+}
