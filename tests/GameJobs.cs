@@ -126,13 +126,14 @@ public class GameJobs : Play
     [Fact]
     public void StoreSellsUpgradesOnlyForEnoughCoinsAndKeepsThem()
     {
+        string[] labels = { "StoreCoins", "SpeedDown", "ScoreBoost", "SpeedPrice", "ScorePrice" };
         PlayerPrefs.SetInt("Coin", 25);
         FrameLoop.Load("Game");
         Do("1", "click Store", "20");
         Assert.Equal(0, Y("StoreUI"));
-        Assert.Equal(new[] { "25", "x1.0000", "x1", "10", "10" }, new[] { "StoreCoins", "SpeedDown", "ScoreBoost", "SpeedPrice", "ScorePrice" }.Select(Label));
+        Assert.Equal(new[] { "25", "x1.0000", "x1", "10", "10" }, labels.Select(Label));
         Do("click BuySpeed", "click BuyScore", "click BuySpeed", "1");
-        Assert.Equal(new[] { "5", "x0.9804", "x1.02", "20", "20" }, new[] { "StoreCoins", "SpeedDown", "ScoreBoost", "SpeedPrice", "ScorePrice" }.Select(Label));
+        Assert.Equal(new[] { "5", "x0.9804", "x1.02", "20", "20" }, labels.Select(Label));
         Do("click StoreClose", "20");
         Assert.Equal(500, Y("StoreUI"));
         Do("click Retry", "2");
