@@ -81,6 +81,10 @@ public class GameController : MonoBehaviour
         if (Input.GetKeyDown(KeyCode.Return))
         {
             coin += 10000;
+            if (coin > 99999999)
+            {
+                coin = 99999999;
+            }
         }
 
 		// Falling below y=-5 ends the run. GameOver disables this component, so it fires only

@@ -62,7 +62,7 @@ public class PlayerController : MonoBehaviour
         move.z = Mathf.Clamp(move.z + (Time.deltaTime * speedZ), 0, speedZ);
 
 		//移動量を実移動方向に変換
-        Vector3 globalDirection = transform.InverseTransformDirection(move);
+        Vector3 globalDirection = transform.TransformDirection(move);
 
 		//移動を実行
         controller.Move(globalDirection * Time.deltaTime);

@@ -61,13 +61,9 @@ public class ResultUI : MonoBehaviour
 
     public void OnPressGetCoin()
     {
-		// Coins are granted only when PlayUnityVideoAd returns true. GetCoin also requires a
+		// Coins are granted only when the ad is watched to the end. GetCoin also requires a
 		// network connection.
-		if (unityAds.PlayUnityVideoAd())
-		{
-			gameController.GetCoin();
-		}
-		else
+		if (!unityAds.PlayUnityVideoAd(gameController.GetCoin))
 		{
 			Debug.Log("Unfound Ads");
 		}

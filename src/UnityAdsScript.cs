@@ -9,14 +9,14 @@ public class UnityAdsScript : MonoBehaviour
 		Advertisement.Initialize("YOUR_GAME_ID");
 	}
 
-	public bool PlayUnityVideoAd()
+	public bool PlayUnityVideoAd(System.Action reward)
 	{
 		if (Advertisement.isReady())
 		{
 			bool resultBool = true;
 
-			// Plays the "rewardedVideoZone" placement. Finished maps to true; Failed and Skipped
-			// map to false.
+			// Plays the "rewardedVideoZone" placement. The callback runs when the ad ends, and gives
+			// the reward only when it Finished.
 			Advertisement.Show("rewardedVideoZone", new ShowOptions
 			{
 				pause = true,
@@ -32,6 +32,7 @@ public class UnityAdsScript : MonoBehaviour
 							break;
 						case ShowResult.Finished:
 							resultBool = true;
+							reward();
 							break;
 					}
 				}

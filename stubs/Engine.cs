@@ -136,8 +136,7 @@ namespace UnityEngine
 
         public void Translate(Vector3 translation) => localPosition += localRotation * translation;
 
-        public Vector3 InverseTransformDirection(Vector3 direction) =>
-            new Quaternion(-localRotation.x, -localRotation.y, -localRotation.z, localRotation.w) * direction;
+        public Vector3 TransformDirection(Vector3 direction) => localRotation * direction;
 
         public Transform FindChild(string name) => children.Find(c => c.gameObject.name == name);
     }
@@ -174,6 +173,7 @@ namespace UnityEngine
         public static string scene;
         public static int frame;
         internal static string next;
+        internal static Action nextFrame;
 
         public static void Load(string name)
         {
@@ -187,6 +187,9 @@ namespace UnityEngine
         {
             Time.deltaTime = Time.timeScale / 60;
             Time.time += Time.deltaTime;
+            Action callbacks = nextFrame;
+            nextFrame = null;
+            callbacks?.Invoke();
             List<MonoBehaviour> behaviours = live.Where(g => g.active).SelectMany(g => g.components.OfType<MonoBehaviour>()).ToList();
             foreach (MonoBehaviour b in behaviours.Where(b => !b.awoken))
             {

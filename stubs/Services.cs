@@ -1,6 +1,7 @@
 // Stand-ins for the Unity Ads and Google Play Games services, reached through Unity's Social API.
-// No ad is shown and no server is asked: an initialized ad is always ready and always watched to
-// the end; the signed-in player is this machine's user, and each leaderboard is kept in memory.
+// No ad is shown and no server is asked: an initialized ad is always ready and ends in the next
+// frame, watched to the end unless a test sets another result; the signed-in player is this
+// machine's user, and each leaderboard is kept in memory.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -19,13 +20,15 @@ namespace UnityEngine.Advertisements
     public static class Advertisement
     {
         public static bool isInitialized;
+        public static ShowResult result = ShowResult.Finished;
         public static void Initialize(string gameId) => isInitialized = true;
         public static bool isReady() => isInitialized;
 
         public static void Show(string placementId, ShowOptions showOptions)
         {
             Debug.Log("ad: " + placementId);
-            showOptions.resultCallback(ShowResult.Finished);
+            ShowResult end = result;
+            FrameLoop.nextFrame += () => showOptions.resultCallback(end);
         }
     }
 }

@@ -59,7 +59,11 @@ public class GameJobs : Play
     [Fact]
     public void CoinsCountUpToTheCapAndReturnAddsTenThousand()
     {
-        PlayerPrefs.SetInt("Coin", 99999998);
+        PlayerPrefs.SetInt("Coin", 99989998);
+        FrameLoop.Load("Game");
+        Do("key Return", "1");
+        Assert.Equal("99999998", Label("Coins"));
+        Get<GameController>("GameController").SaveValue();
         int before;
         int runs = 0;
         do
@@ -76,7 +80,7 @@ public class GameJobs : Play
         Assert.Equal("99999999", Label("Coins"));
         Assert.DoesNotContain(FrameLoop.live, g => g.name == "Coin" && Math.Abs(g.transform.position.z - Player.z) < 1);
         Do("key Return", "1");
-        Assert.Equal("100009999", Label("Coins"));
+        Assert.Equal("99999999", Label("Coins"));
     }
 
     [Fact]
@@ -113,9 +117,15 @@ public class GameJobs : Play
         Assert.Equal(Player.z.ToString("f0"), Label("ResultDist"));
         Do("click GetCoin", "1");
         Assert.Equal("500", Label("ResultCoins"));
+        foreach (ShowResult result in new[] { ShowResult.Skipped, ShowResult.Failed })
+        {
+            Advertisement.result = result;
+            Do("click GetCoin", "1");
+        }
+        Advertisement.result = ShowResult.Finished;
         Do("net off", "click GetCoin", "1");
         Assert.Equal("500", Label("ResultCoins"));
-        Assert.Equal(2, Count("ad: rewardedVideoZone"));
+        Assert.Equal(4, Count("ad: rewardedVideoZone"));
         Do("click Retry", "2");
         Assert.Equal(("Game", 1), (FrameLoop.scene, FrameLoop.frame));
         Assert.Equal("500", Label("Coins"));
@@ -158,9 +168,11 @@ public class GameJobs : Play
         FrameLoop.Load("Game");
         Do("1");
         UnityAdsScript ads = Get<UnityAdsScript>("Ads");
-        Assert.True(ads.PlayUnityVideoAd());
+        Assert.True(ads.PlayUnityVideoAd(() => Debug.Log("reward")));
+        Do("1");
+        Assert.Equal(1, Count("reward"));
         Advertisement.isInitialized = false;
-        Assert.False(ads.PlayUnityVideoAd());
+        Assert.False(ads.PlayUnityVideoAd(() => Debug.Log("reward")));
         Do("click GetCoin", "1");
         Assert.Equal(1, Count("Unfound Ads"));
         Assert.Equal("0", Label("ResultCoins"));

@@ -22,6 +22,7 @@ public abstract class Play
         Application.quit = false;
         Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
         Input.mousePosition = Vector3.zero;
+        UnityEngine.Advertisements.Advertisement.result = UnityEngine.Advertisements.ShowResult.Finished;
         Console.SetOut(output);
     }
 
