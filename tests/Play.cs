@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Linq;
 using UnityEngine;
+using UnityEngine.Advertisements;
 using UnityEngine.UI;
 using Xunit;
 
@@ -22,7 +23,7 @@ public abstract class Play
         Application.quit = false;
         Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
         Input.mousePosition = Vector3.zero;
-        UnityEngine.Advertisements.Advertisement.result = UnityEngine.Advertisements.ShowResult.Finished;
+        Advertisement.result = ShowResult.Finished;
         Console.SetOut(output);
     }
 
