@@ -11,13 +11,13 @@ public class SoundPlayer : MonoBehaviour
         audio = GetComponent<AudioSource>();
     }
     
-    public void PlaySound(int tag)
+    public void PlaySound(int index)
     {
 		// An out-of-range index is ignored instead of throwing.
-		if(tag<0 || tag>=sound.Length)
+		if(index<0 || index>=sound.Length)
 		{
 			return;
 		}
-        audio.PlayOneShot(sound[tag], 1);
+        audio.PlayOneShot(sound[index], 1);
     }
 }
