@@ -338,8 +338,8 @@ namespace UnityEngine
 
     public class SerializeField : Attribute { }
 
-    public class Header : Attribute
+    public class HeaderAttribute : Attribute
     {
-        public Header(string header) { }
+        public HeaderAttribute(string header) { }
     }
 }
