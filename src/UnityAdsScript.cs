@@ -13,8 +13,6 @@ public class UnityAdsScript : MonoBehaviour
 	{
 		if (Advertisement.isReady())
 		{
-			bool resultBool = true;
-
 			// Plays the "rewardedVideoZone" placement. The callback runs when the ad ends, and gives
 			// the reward only when it Finished.
 			Advertisement.Show("rewardedVideoZone", new ShowOptions
@@ -25,19 +23,16 @@ public class UnityAdsScript : MonoBehaviour
 					switch (result)
 					{
 						case ShowResult.Failed:
-							resultBool = false;
 							break;
 						case ShowResult.Skipped:
-							resultBool = false;
 							break;
 						case ShowResult.Finished:
-							resultBool = true;
 							reward();
 							break;
 					}
 				}
 			});
-			return resultBool;
+			return true;
 		}
 		// Returns false when no ad is ready.
 		return false;
